@@ -10,7 +10,7 @@ public class iTween : MonoBehaviour {
 	public enum EaseType { easeOutBounce }
 
 	Vector3 from, to;
-	float time, elapsed;
+	float time, elapsed, done;
 	EaseType? ease;
 	bool ignoreTimeScale;
 	string oncomplete;
@@ -38,8 +38,10 @@ public class iTween : MonoBehaviour {
 
 	void Update() {
 		elapsed += ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-		float t = Math.Min(elapsed / time, 1);
-		transform.position = from + (to - from) * (ease == EaseType.easeOutBounce ? Bounce(t) : t);
+		// Moves by this frame's share, so that tweens running together add up.
+		float t = Math.Min(elapsed / time, 1), eased = ease == EaseType.easeOutBounce ? Bounce(t) : t;
+		transform.position += (to - from) * (eased - done);
+		done = eased;
 		if (elapsed < time) return;
 		gameObject.components.Remove(this);
 		if (oncomplete != null) oncompletetarget.SendMessage(oncomplete);

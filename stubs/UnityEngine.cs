@@ -350,11 +350,11 @@ namespace UnityEngine {
 		public static void DeleteKey(string key) => values.Remove(key);
 	}
 
-	public struct Resolution { public int width, height; }
+	public struct Resolution { public int width; }
 
 	public static class Screen {
 		public static int width = 1280, height = 800;
-		public static Resolution currentResolution => new Resolution { width = width, height = height };
+		public static Resolution currentResolution => new Resolution { width = width };
 	}
 
 	public static class SystemInfo {

@@ -75,6 +75,7 @@ public static class Scenes {
 
 		InGameMenu menu = Add<InGameMenu>("InGameMenu");
 		menu.restartPrompt = Slider("RestartPrompt");
+		menu.restartPrompt.SetActive(false);
 		menu.buttons = new[] { Slider("Button1"), Slider("Button2"), Slider("Button3") };
 		menu.boxReference = Slider("BoxReference").AddComponent<Image>();
 		menu.menuButton = Make("MenuButton", null, "Untagged", false);

@@ -127,9 +127,12 @@ public class InGameMenu : MonoBehaviour {
 		StartCoroutine(AnimatePopupIn());
 	}
 	public void ClosePopup() {
+		if (isTransitioning) return;
 		print("Closepopup");
 		GlobalVars.Paused = false;
 		GlobalVars.InteractionEnabled = true;
+		// An open restart prompt is put back where it slides in from.
+		if (restartPrompt.activeSelf) restartPrompt.transform.position += new Vector3(0, 550, 0);
 		restartPrompt.SetActive(false);
 		print(isTransitioning);
 		StartCoroutine(AnimatePopupOut());

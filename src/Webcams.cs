@@ -9,8 +9,8 @@ public class Webcams : MonoBehaviour
 	void Start() 
 	{
 		webcamTexture = new WebCamTexture();
-		int deviceNumber = 1;
-		// Index 1 means the second device, so this throws when fewer than two cameras are present.
+		// The second device where there are two or more, else the only one.
+		int deviceNumber = WebCamTexture.devices.Length > 1 ? 1 : 0;
 		webcamTexture.deviceName = WebCamTexture.devices[deviceNumber].name;
 
 		// Only the container for the selected difficulty gets the feed; each child needs at least

@@ -61,6 +61,13 @@ public class SceneTests {
 		Assert.False(GlobalVars.Paused);
 		Assert.False(Host.Get("PopupContainer").activeSelf);
 		Assert.Equal(0, Host.Get("Button1").transform.position.y, 3);
+
+		// Closed with the prompt open, then the prompt opened again: it slides in to the same place.
+		foreach (string step in new[] { "OpenPopup", "RestartPrompt", "ClosePopup", "OpenPopup", "RestartPrompt" }) {
+			Program.Run("click InGameMenu " + step);
+			Engine.Run(0.5f);
+		}
+		Assert.Equal(-550, Host.Get("RestartPrompt").transform.position.y, 3);
 	}
 
 	[Fact]
@@ -212,6 +219,11 @@ public class SceneTests {
 		Assert.Null(Host.Get<Renderer>("Piece1_1").material.mainTexture);
 		Program.Run("load mainmenu");
 		Assert.False(picture.isPlaying);
+
+		WebCamTexture.devices = new[] { new WebCamDevice { name = "back" } };
+		Program.Run("load webcam");
+		Engine.Frame();
+		Assert.Equal("WebCamTexture back playing", Host.Get<Renderer>("Piece2_1").material.mainTexture.ToString());
 	}
 
 	[Fact]

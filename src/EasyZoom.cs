@@ -68,24 +68,21 @@ public class EasyZoom : MonoBehaviour
             return;
 
         // in pinch **********************************
-        float minZoom = this.minZoom;
-		float maxZoom = this.maxZoom;
-
 		// Step scales with frame time and pinch distance, e.g. 0.02 × 20 × 0.15 = 0.06 units.
 		float speed = Time.deltaTime * gesture.deltaPinch * 0.15f;
 
-		float newzomm = Camera.main.orthographicSize;
+		float newZoom = Camera.main.orthographicSize;
 
 		// Pinching in enlarges the orthographic size, so the view zooms out.
-		newzomm += speed;
+		newZoom += speed;
 		// Clamp to [minZoom, maxZoom]; orthographic size must stay positive.
-		if(newzomm > maxZoom)
-			newzomm = maxZoom;
-		else if(newzomm < minZoom)
-			newzomm = minZoom;
+		if(newZoom > maxZoom)
+			newZoom = maxZoom;
+		else if(newZoom < minZoom)
+			newZoom = minZoom;
 
-		Camera.main.orthographicSize = ( newzomm );
-		print(newzomm);
+		Camera.main.orthographicSize = newZoom;
+		print(newZoom);
 	}
 	// Out pinch
 	void On_PinchOut(Gesture gesture)
@@ -97,22 +94,19 @@ public class EasyZoom : MonoBehaviour
             return;
 
         // out pinch *********************************
-        float minZoom = this.minZoom;
-		float maxZoom = this.maxZoom;
-		
 		float speed = Time.deltaTime * gesture.deltaPinch * 0.15f;
 
-		float newzomm = Camera.main.orthographicSize;
+		float newZoom = Camera.main.orthographicSize;
 
-		newzomm -= speed;
-		if(newzomm > maxZoom)
-			newzomm = maxZoom;
-		else if(newzomm < minZoom)
-			newzomm = minZoom;
+		newZoom -= speed;
+		if(newZoom > maxZoom)
+			newZoom = maxZoom;
+		else if(newZoom < minZoom)
+			newZoom = minZoom;
 
-		Camera.main.orthographicSize = ( newzomm );
+		Camera.main.orthographicSize = newZoom;
 	}
-	// Pich End
+	// Pinch end
 	void On_PinchEnd(Gesture gesture)
 	{
 

@@ -7,8 +7,6 @@ public class GameTimer : MonoBehaviour {
 	private float stopTime;
 
 	public static GameTimer Instance;
-	public GameTimer() {
-	}
 	void Awake() {
 		Instance = this;
 	}

@@ -5,7 +5,6 @@ using UnityEngine.SceneManagement;
 
 public class InGameMenu : MonoBehaviour {
 	public static InGameMenu Instance;
-	public InGameMenu() {}
 	void Awake() {
 		Instance = this;
 	}

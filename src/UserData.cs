@@ -60,9 +60,6 @@ public static class UserData //IO class, saves and loads user file data
 			// The stored value is cast straight to float, so it must have been written as a float.
 			GameTimer.Instance.SetCurrentTime((float)timeSave["Time"]);
 		}
-		else
-		{
-		}
 	}
 	
 	// Creates a new directory and saves piece data in that directory
@@ -168,9 +165,6 @@ public static class UserData //IO class, saves and loads user file data
 				target.GetComponent<Drag>().enabled = false;
 			}
 			target.position = (Vector3)dataCheck["Position"];
-		}
-		else
-		{
 		}
 	}
 	

@@ -79,8 +79,6 @@ public class MainMenu : MonoBehaviour {
 	}
 	private IEnumerator OnDifficultySelected() {
 		fadeToBlackPanel.SetActive(true);
-		Color c = Color.black;
-		c.a = 0;
 
 		// The alpha starts just above zero and fades to 1 over 1 second alongside the music
 		// fade-out.

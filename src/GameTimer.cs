@@ -29,14 +29,14 @@ public class GameTimer : MonoBehaviour {
 	public PuzzleTime CurrentTime() {
 		PuzzleTime pt = new PuzzleTime();
 		// Zero means never stopped, so a stop at exactly time 0 would count as still running.
-		float st = stopTime == 0 ? Time.time : stopTime; // If stopTime was never set, use current time
-		pt.SetTime((int)(st - startTime));
+		float endTime = stopTime == 0 ? Time.time : stopTime; // If stopTime was never set, use current time
+		pt.SetTime((int)(endTime - startTime));
 		return pt;
 	}
 
 	public float CurrentTimeAsFloat() {
-		float st = stopTime == 0 ? Time.time : stopTime; // If stopTime was never set, use current time
-		return st - startTime;
+		float endTime = stopTime == 0 ? Time.time : stopTime; // If stopTime was never set, use current time
+		return endTime - startTime;
 	}
 
 	/// <summary>

@@ -10,16 +10,16 @@ public class LightPulsating : MonoBehaviour {
 	IEnumerator Start () {
 		targetLight = GetComponent<Light>();
 		while (true) {
-			float rand = Random.Range(minTime, maxTime);
+			float fallRate = Random.Range(minTime, maxTime);
 			// Intensity falls then rises at a random rate per leg; it may overshoot the limits by
 			// one frame's step.
 			while (targetLight.intensity > minIntensity) {
-				targetLight.intensity -= Time.deltaTime * rand;
+				targetLight.intensity -= Time.deltaTime * fallRate;
 				yield return 0;
 			}
-			float rand2 = Random.Range(minTime, maxTime);
+			float riseRate = Random.Range(minTime, maxTime);
 			while (targetLight.intensity < maxIntensity) {
-				targetLight.intensity += Time.deltaTime * rand2;
+				targetLight.intensity += Time.deltaTime * riseRate;
 				yield return 0;
 			}
 		}

@@ -2,9 +2,9 @@ using UnityEngine;
 
 public static class EventManager {
 
-	/// <delegate create touch events >
-	/// <param sender create touch events >
-	/// <param hit create touch events >
+	/// <summary>
+	/// Handles a touch: the object that reports it and what its ray hit.
+	/// </summary>
 	public delegate void TOUCH_EVENT_HANDLER(object sender, RaycastHit hit);
 	public static event TOUCH_EVENT_HANDLER TOUCH_EVENT;
 	
